@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GamePlay : MonoBehaviour
+{
+    public static int score;
+}

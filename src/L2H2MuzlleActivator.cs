@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class L2H2MuzlleActivator : MonoBehaviour
+{
+}
