@@ -23,6 +23,7 @@ public class ButtonClick : MonoBehaviour
 	}
 	public void ShareFAcebook()
 	{
+		Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + System.Uri.EscapeDataString("https://play.google.com/store/apps/developer?id=Example%20Games%20Studio&hl=en"));
 	}
 	void Update ()
 	{
