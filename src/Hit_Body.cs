@@ -8,9 +8,8 @@ public class Hit_Body : AS_BulletHiter
     public override void OnHit(RaycastHit hit, AS_Bullet bullet)
     {
         i++;
-        // Equality, not >=, so only the second hit applies damage; every other hit does nothing
-        // here.
-        if (i == 2)
+        // From the second hit on, every hit applies damage.
+        if (i >= 2)
         {
             // Integer Random.Range excludes its max, so the variant is 0 or 1.
             if (RootObject.GetComponent<Status>())

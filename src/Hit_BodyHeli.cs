@@ -7,8 +7,8 @@ public class Hit_BodyHeli : AS_BulletHiter
     public override void OnHit(RaycastHit hit, AS_Bullet bullet)
     {
         i++;
-        // Only the eighth hit acts; hits one to seven and any after eight do nothing here.
-        if (i == 8)
+        // From the eighth hit on, every hit acts; hits one to seven do nothing here.
+        if (i >= 8)
         {
             if (RootObject.GetComponent<StatusHeli>())
                 RootObject.GetComponent<StatusHeli>().ApplyDamage(bullet.Damage, bullet.transform.forward * bullet.HitForce, Random.Range(0, 2));

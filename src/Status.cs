@@ -74,6 +74,7 @@ using UnityEngine;
           s.volume = volume;
           s.minDistance = 20f;
           s.Play();
+          Destroy(g, clip.length);
 		// The clip sounds twice: once from the temporary object at position, and once from this
 		// object's AudioSource at volume scale 2.
 		GetComponent<AudioSource>().PlayOneShot(clip, 2);

@@ -76,6 +76,7 @@ using UnityEngine;
           s.volume = volume;
           s.minDistance = 20f;
           s.Play();
+          Destroy(g, clip.length);
 		GetComponent<AudioSource>().PlayOneShot(clip, 2);
       }
 	public void Dead(int index)

@@ -249,6 +249,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+		public float length;
 		public AudioClip(string name) => this.name = name;
 	}
 

@@ -144,25 +144,25 @@ public class JobTests
 	}
 
 	[Fact]
-	public void OnlyTheSecondHitOnASoldierAppliesDamageAndSounds()
+	public void EveryHitFromTheSecondOnASoldierAppliesDamageAndSounds()
 	{
 		Status status = l.soldier.GetComponent<Status>();
 		l.bullet.Damage = 10;
 		var hit = () => (Output(() => Program.Hit(l.soldierHitBox, l.bullet)), status.hp);
 		Assert.Equal(("", 100), hit());
 		Assert.Equal(("Hit sound at (0.0, 0.0, 0.0)\n", 90), hit());
-		Assert.Equal(("", 90), hit());
+		Assert.Equal(("Hit sound at (0.0, 0.0, 0.0)\n", 80), hit());
 	}
 
 	[Fact]
-	public void OnlyTheEighthHitOnTheHelicopterAppliesDamage()
+	public void EveryHitFromTheEighthOnTheHelicopterAppliesDamage()
 	{
 		StatusHeli status = l.heli.GetComponent<StatusHeli>();
 		l.bullet.Damage = 10;
 		for (int hit = 1; hit <= 9; hit++)
 		{
 			Program.Hit(l.heliHitBox, l.bullet);
-			Assert.Equal(hit < 8 ? 100 : 90, status.hp);
+			Assert.Equal(Math.Min(100, 170 - hit * 10), status.hp);
 		}
 	}
 
