@@ -37,7 +37,7 @@ public class EnemyHealth : MonoBehaviour {
         if (hitboddy.i == 1)
         {
             GUI.Button(new Rect(screenPosition.x - 40f , screenPosition.y - 70f , 30f, 10f), string.Empty);
-            GUI.DrawTexture(new Rect(screenPosition.x - 40f, screenPosition.y - 70f, 70f, 15f), clockBG);
+            GUI.DrawTexture(RectHealthBar, clockBG);
         }
 	}
 	
