@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Level 3 as the example builds it, entered from the menu.
-public class JobTests
+public class GameTests
 {
 	readonly Level l;
 	readonly Vector3 force = new Vector3(0, 0, 20);
 
-	public JobTests()
+	public GameTests()
 	{
 		Program.BuildMenu().Play();
 		l = Program.BuildLevel();
